@@ -868,4 +868,46 @@ namespace Torritix.ServiceOS
             return base.Channel.ApplyDiskCloningAsync(suspendBitLocker);
         }
     }
+
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContractAttribute(Name = "SnapshotCreationStatusData", Namespace = "Torritix/ServiceOS/V1")]
+    public enum SnapshotCreationStatusData : int
+    {
+        [EnumMemberAttribute()]
+        SUCCESS = 0,
+
+        [EnumMemberAttribute()]
+        FAILED = 1,
+    }
+
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContractAttribute(Name = "OSRecoveryPreSetupStatusData", Namespace = "Torritix/ServiceOS/V1")]
+    public enum OSRecoveryPreSetupStatusData : int
+    {
+        [EnumMemberAttribute()]
+        PRESETUP_SUCCESS = 0,
+
+        [EnumMemberAttribute()]
+        PRESETUP_FAILED = 1,
+    }
+
+    /// <summary>
+    /// The same scale as SnapshotEvent.ProtectionStatus.
+    /// </summary>
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContractAttribute(Name = "InstantRestoreProtectLevel", Namespace = "Torritix/ServiceOS/V1")]
+    public enum InstantRestoreProtectLevel : int
+    {
+        [EnumMemberAttribute()]
+        NOT_PROTECTED = 0,
+
+        [EnumMemberAttribute()]
+        PARTIALLY_PROTECTED = 1,
+
+        [EnumMemberAttribute()]
+        FULLY_PROTECTED = 2,
+
+        [EnumMemberAttribute()]
+        UNKNOWN = 3,
+    }
 }

@@ -8,7 +8,7 @@ using System.ServiceProcess;
 using System.Linq;
 using System.Threading.Tasks;
 using Torritix.ServiceOS.Exceptions;
-using Torritix.ServiceOS.ServiceCallback;
+using static Torritix.ServiceOS.ServiceCallback;
 using System.ServiceModel.Security;
 
 namespace Torritix.ServiceOS
@@ -57,7 +57,7 @@ namespace Torritix.ServiceOS
         public ServiceOSSvc()
         {
             _logger = new DefaultLogger();
-            agentServiceName = ServiceUtils.IsCyberel(_logger) ? ServiceUtils.AgentCyberelServiceName : ServiceUtils.AgentTorritixServiceName;
+            agentServiceName = ServiceUtils.IsAlienware(_logger) ? ServiceUtils.AgentAlienwareServiceName : ServiceUtils.AgentTorritixServiceName;
         }
 
         /// <summary>

@@ -153,6 +153,24 @@ namespace Torritix.ServiceOS
             return retValue;
         }
 
+        /// <summary>
+        /// Launches the provided application for a target assembly, waiting with no limit for it to exit.
+        /// </summary>
+        /// <param name="programFilePath">File path to start application from</param>
+        /// <param name="arguments">Arguments to pass to the application after the target assembly's name</param>
+        /// <param name="targetAssembly">The assembly whose name the application gets as its first argument</param>
+        /// <returns>Returns the exit code from the executed application</returns>
+        public static int LaunchApp(string programFilePath, string arguments, ProcessControlTargetAssembly targetAssembly,
+                                string verb, string workingDirectory, ProcessWindowStyle windowStyle,
+                                bool shouldCreateNoWindow, bool shouldUseShellExecute,
+                                bool shouldRedirectStandardOutput, DataReceivedEventHandler dataReceivedHandler)
+        {
+            string targetArguments = String.IsNullOrEmpty(arguments) ? targetAssembly.ToString() : targetAssembly + " " + arguments;
+
+            return LaunchApp(programFilePath, targetArguments, 0, verb, workingDirectory, windowStyle,
+                             shouldCreateNoWindow, shouldUseShellExecute, shouldRedirectStandardOutput, dataReceivedHandler);
+        }
+
         private static bool GetService(String serviceName, ISDKLogger logger, out ServiceController outputService)
         {
             outputService = null;
