@@ -1046,12 +1046,15 @@ namespace Torritix.ServiceOS
         }
 
         /// <summary>
-        /// Unlike the other callback forms, the first Init() has no callback, so a failed
-        /// precondition throws out of this async void method instead of reaching exceptionCallback.
+        /// Like the other callback forms, a failed precondition is handed to exceptionCallback and
+        /// the method returns without calling resultCallback.
         /// </summary>
         public async void GetApplySnapshotResult(object context, ServiceOSResultCallback resultCallback, ServiceOSExceptionCallback exceptionCallback)
         {
-            Init();
+            if (!Init(context, exceptionCallback))
+            {
+                return;
+            }
             ApplySnapshotResult response = null;
             try
             {

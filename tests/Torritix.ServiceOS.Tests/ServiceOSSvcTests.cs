@@ -58,5 +58,22 @@ namespace Torritix.ServiceOS.Tests
             Assert.IsType<NotSupportedSystemException>(error.Item2);
             Assert.False(resultCalled);
         }
+
+        [Fact]
+        public void GetApplySnapshotResult_CallbackForm_HandsPreconditionFailureToExceptionCallback()
+        {
+            var svc = new ServiceOSSvc();
+            svc.Setup(new RecordingLogger());
+            var context = new object();
+            var errors = new List<Tuple<object, Exception>>();
+            bool resultCalled = false;
+
+            svc.GetApplySnapshotResult(context, (c, r) => resultCalled = true, (c, ex) => errors.Add(Tuple.Create(c, ex)));
+
+            var error = Assert.Single(errors);
+            Assert.Same(context, error.Item1);
+            Assert.IsType<NotSupportedSystemException>(error.Item2);
+            Assert.False(resultCalled);
+        }
     }
 }
