@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Torritix.ServiceOS;
@@ -11,32 +10,6 @@ namespace Torritix.ServiceOS.Tests
 {
     public class SOSInstallSvcTests
     {
-        [Fact]
-        public void GetSDKVersion_ReturnsAssemblyVersion_AndLogsToTheLoggerSetUp()
-        {
-            var svc = new SOSInstallSvc();
-            var logger = new RecordingLogger();
-            svc.Setup(logger);
-            string expected = typeof(SOSInstallSvc).Assembly.GetName().Version.ToString();
-
-            var console = new StringWriter();
-            TextWriter original = Console.Out;
-            Console.SetOut(console);
-            string version;
-            try
-            {
-                version = svc.GetSDKVersion();
-            }
-            finally
-            {
-                Console.SetOut(original);
-            }
-
-            Assert.Equal(expected, version);
-            Assert.Contains("INFO [SOSSDK] GetSDKVersion: " + expected, logger.Lines);
-            Assert.DoesNotContain("GetSDKVersion", console.ToString());
-        }
-
         [Fact]
         public async Task OSRecoveryPreSetup_OnUnsupportedSystem_ReportsNotSupportedSystemInEveryForm()
         {

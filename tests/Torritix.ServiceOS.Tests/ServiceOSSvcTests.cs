@@ -14,28 +14,31 @@ namespace Torritix.ServiceOS.Tests
     public class ServiceOSSvcTests
     {
         [Fact]
-        public void GetSDKVersion_ReturnsAssemblyVersion_AndLogsToTheLoggerSetUp()
+        public void GetSDKVersion_OfBothServices_ReturnsAssemblyVersion_AndLogsToTheLoggerSetUp()
         {
-            var svc = new ServiceOSSvc();
-            var logger = new RecordingLogger();
-            svc.Setup(logger);
+            var serviceOS = new ServiceOSSvc();
+            var installer = new SOSInstallSvc();
+            var serviceOSLogger = new RecordingLogger();
+            var installerLogger = new RecordingLogger();
+            serviceOS.Setup(serviceOSLogger);
+            installer.Setup(installerLogger);
             string expected = typeof(ServiceOSSvc).Assembly.GetName().Version.ToString();
 
             var console = new StringWriter();
             TextWriter original = Console.Out;
             Console.SetOut(console);
-            string version;
             try
             {
-                version = svc.GetSDKVersion();
+                Assert.Equal(expected, serviceOS.GetSDKVersion());
+                Assert.Equal(expected, installer.GetSDKVersion());
             }
             finally
             {
                 Console.SetOut(original);
             }
 
-            Assert.Equal(expected, version);
-            Assert.Contains("INFO [SOSSDK] GetSDKVersion: " + expected, logger.Lines);
+            Assert.Contains("INFO [SOSSDK] GetSDKVersion: " + expected, serviceOSLogger.Lines);
+            Assert.Contains("INFO [SOSSDK] GetSDKVersion: " + expected, installerLogger.Lines);
             Assert.DoesNotContain("GetSDKVersion", console.ToString());
         }
 
