@@ -1069,8 +1069,11 @@ namespace Torritix.ServiceOS
                 {
                     // Reconnects before the legacy call, because wcfClient may have been dropped.
                     // This time the callback is passed so that failures are reported rather than
-                    // thrown.
-                    Init(context, exceptionCallback);
+                    // thrown, and the method returns.
+                    if (!Init(context, exceptionCallback))
+                    {
+                        return;
+                    }
                     _logger.Warn("[SOSSDK] GetApplySnapshotCompleteResult not supported, will use GetApplySnapshotResult.");
                     // The legacy operation returns a flat string, which
                     // ProcessGetApplySnapshotResult parses.
@@ -1084,15 +1087,17 @@ namespace Torritix.ServiceOS
                 {
                     MethodCommException();
                     GetApplySnapshotResult(context, resultCallback, exceptionCallback);
+                    return;
                 }
             }
             catch (Exception ex)
             {
                 HandleOperationExceptions(ex, context, exceptionCallback);
+                return;
             }
 
-            // This runs after every catch path, so resultCallback is also invoked when an
-            // exception callback has already fired, possibly with null.
+            // Reached only when no callback has fired and no retry was started: the result,
+            // or the legacy fallback's result, goes to resultCallback.
             LogLatestApplySnapshotResult(response);
             resultCallback?.Invoke(context, response);
         }
