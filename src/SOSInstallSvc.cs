@@ -486,8 +486,8 @@ namespace Torritix.ServiceOS
 
         /// <summary>
         /// Returns true on the first successful connection. Endpoint-not-found is retried, while
-        /// access-denied and other errors are reported through InitHandledException, which throws
-        /// when no callback is given.
+        /// access-denied and other errors are reported once through InitHandledException, which
+        /// throws when no callback is given; with a callback, the method then returns false.
         /// </summary>
         private bool TryStartWcfClient(TimeSpan retryInterval, TimeSpan timeout, object context, ServiceOSExceptionCallback exceptionCallback)
         {
@@ -524,12 +524,14 @@ namespace Torritix.ServiceOS
                     {
                         var sdkEx = new Torritix.ServiceOS.Exceptions.UnauthorizedAccessException(EX_UNAUTHORIZED_ACCESS);
                         InitHandledException(context, exceptionCallback, sdkEx);
+                        return false;
                     }
                     catch (Exception ex)
                     {
                         _logger.Warn("[SOSSDK] " + ex.Message + ": " + ex.StackTrace);
                         var sdkEx = new InstallServiceNotAvailable(EX_UNHANDLED_EXCEPTION);
                         InitHandledException(context, exceptionCallback, sdkEx);
+                        return false;
                     }
                 }
             }
