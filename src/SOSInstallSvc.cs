@@ -730,9 +730,17 @@ namespace Torritix.ServiceOS
         public void Stop()
         {
             // Unregisters with the service before closing, because the unregister call needs the
-            // channel to still be open.
-            UnregisterClientFromServices();
-            client.Close();
+            // channel to still be open. When the channel is faulted or the service is gone, either
+            // call throws, and Abort releases the channel instead.
+            try
+            {
+                UnregisterClientFromServices();
+                client.Close();
+            }
+            catch (Exception)
+            {
+                client.Abort();
+            }
         }
 
         private void RegisterClientToServices(string name, string version)
