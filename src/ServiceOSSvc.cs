@@ -2922,7 +2922,7 @@ namespace Torritix.ServiceOS
         {
             _logger.Fatal("[SOSSDK] " + ex.Message + ": " + ex.StackTrace);
             wcfClient = null;
-            Torritix.ServiceOS.Exceptions.InstantRestoreNotAvailableException iex = new Torritix.ServiceOS.Exceptions.InstantRestoreNotAvailableException(EX_UNHANDLED_EXCEPTION);
+            Torritix.ServiceOS.Exceptions.ServiceNotAvailableException iex = new Torritix.ServiceOS.Exceptions.ServiceNotAvailableException(EX_UNHANDLED_EXCEPTION);
             if (exceptionCallback == null)
             {
                 throw iex;

@@ -150,12 +150,12 @@ namespace Torritix.ServiceOS.Tests
         }
 
         [Fact]
-        public void GenerateOTPTelemetryEvent_BeforeAnyConnection_ThrowsInstantRestoreNotAvailable()
+        public void GenerateOTPTelemetryEvent_BeforeAnyConnection_ThrowsServiceNotAvailable()
         {
             var svc = new ServiceOSSvc();
             svc.Setup(new RecordingLogger());
 
-            Assert.Throws<InstantRestoreNotAvailableException>(() => svc.GenerateOTPTelemetryEvent());
+            Assert.Throws<ServiceNotAvailableException>(() => svc.GenerateOTPTelemetryEvent());
         }
 
         private static ConfigInfo ReadConfig(string path)
