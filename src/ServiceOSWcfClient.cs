@@ -112,10 +112,15 @@ namespace Torritix.ServiceOS
         internal void Stop()
         {
             // Unregistering has to come before Abort, because the calls travel over the channels
-            // that Abort closes.
-            this.UnregisterClientFromServices();
-
-            this.client.Abort();
+            // that Abort closes. Abort runs even when an unregister call throws.
+            try
+            {
+                this.UnregisterClientFromServices();
+            }
+            finally
+            {
+                this.client.Abort();
+            }
         }
 
         /// <summary>
