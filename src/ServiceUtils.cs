@@ -237,7 +237,7 @@ namespace Torritix.ServiceOS
             // Unlike the lookups above, this constructor takes the service name or display name,
             // and an unknown name only fails when Status is first read, which lands in the catch
             // below.
-            ServiceController controller = new ServiceController(serviceName);
+            using ServiceController controller = new ServiceController(serviceName);
             try
             {
                 if (controller != null)
@@ -309,7 +309,8 @@ namespace Torritix.ServiceOS
             {
                 // SystemBiosVersion is a multi-string value, so it is read as a string array; a
                 // missing key or value throws, which is logged and reported as false.
-                string[] registryResult = (string[])Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HKLM_HARDWARE_DESCRIPTION_SYSTEM).GetValue(REGISTRY_KEY_SYSTEMBIOSVERSION);
+                using RegistryKey biosKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HKLM_HARDWARE_DESCRIPTION_SYSTEM);
+                string[] registryResult = (string[])biosKey.GetValue(REGISTRY_KEY_SYSTEMBIOSVERSION);
 
                 if (registryResult.Length != 0)
                 {
