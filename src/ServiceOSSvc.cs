@@ -1076,10 +1076,18 @@ namespace Torritix.ServiceOS
                     }
                     _logger.Warn("[SOSSDK] GetApplySnapshotCompleteResult not supported, will use GetApplySnapshotResult.");
                     // The legacy operation returns a flat string, which
-                    // ProcessGetApplySnapshotResult parses.
-                    var legacyResult = await wcfClient?.InstantRestoreSvc.GetApplySnapshotResultAsync();
-                    response = ProcessGetApplySnapshotResult(legacyResult);
-                    
+                    // ProcessGetApplySnapshotResult parses. Its failures go to exceptionCallback,
+                    // because the sibling catch below does not see exceptions thrown in here.
+                    try
+                    {
+                        var legacyResult = await wcfClient?.InstantRestoreSvc.GetApplySnapshotResultAsync();
+                        response = ProcessGetApplySnapshotResult(legacyResult);
+                    }
+                    catch (Exception legacyEx)
+                    {
+                        HandleOperationExceptions(legacyEx, context, exceptionCallback);
+                        return;
+                    }
                 }
                 // A null result here means either a plain connection drop or a legacy call that
                 // returned nothing. Both cause a reconnect and a retry.
