@@ -1721,8 +1721,8 @@ namespace Torritix.ServiceOS
             SnapshotCreationStatusResult response = new SnapshotCreationStatusResult();
             try
             {
-                var resonseFromSos = await wcfClient?.InstantRestoreSvc.SnapshotCreationFeatureStatusAsync();
-                response = ParseSnapshotStatusResultData(resonseFromSos);
+                var responseFromSos = await wcfClient?.InstantRestoreSvc.SnapshotCreationFeatureStatusAsync();
+                response = ParseSnapshotStatusResultData(responseFromSos);
                 if (response == null)
                 {
                     throw new CommunicationException();
@@ -1749,8 +1749,8 @@ namespace Torritix.ServiceOS
             SnapshotCreationStatusResult response = new SnapshotCreationStatusResult();
             try
             {
-                var resonseFromSos = wcfClient?.InstantRestoreSvc.SnapshotCreationFeatureStatus();
-                response = ParseSnapshotStatusResultData(resonseFromSos);
+                var responseFromSos = wcfClient?.InstantRestoreSvc.SnapshotCreationFeatureStatus();
+                response = ParseSnapshotStatusResultData(responseFromSos);
                 if (response == null)
                 {
                     throw new CommunicationException();
@@ -1811,8 +1811,8 @@ namespace Torritix.ServiceOS
             List<Snapshot> response = new List<Snapshot>();
             try
             {
-                var resonseFromSos = await wcfClient?.InstantRestoreSvc.ListSnapshotsAsync();
-                response = ParseSnapshotData(resonseFromSos);
+                var responseFromSos = await wcfClient?.InstantRestoreSvc.ListSnapshotsAsync();
+                response = ParseSnapshotData(responseFromSos);
                 if (response == null)
                 {
                     throw new CommunicationException();
@@ -1838,8 +1838,8 @@ namespace Torritix.ServiceOS
             List<Snapshot> response = new List<Snapshot>();
             try
             {
-                var resonseFromSos = wcfClient?.InstantRestoreSvc.ListSnapshots();
-                response = ParseSnapshotData(resonseFromSos);
+                var responseFromSos = wcfClient?.InstantRestoreSvc.ListSnapshots();
+                response = ParseSnapshotData(responseFromSos);
                 if (response == null)
                 {
                     throw new CommunicationException();
