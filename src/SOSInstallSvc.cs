@@ -20,7 +20,7 @@ namespace Torritix.ServiceOS
         /// another thread; the lock then rechecks it before doing any work.
         /// </summary>
         private volatile bool inited;
-        private SOSInstalWcfClient wcfClient;
+        private SOSInstallWcfClient wcfClient;
         private ISDKLogger _logger;
         public ServiceOSProgressCallback ProgressionHandler { get; set; }
 
@@ -556,7 +556,7 @@ namespace Torritix.ServiceOS
         {
             if (wcfClient == null)
             {
-                wcfClient = new SOSInstalWcfClient(ServiceOSNotifyResult, ServiceOSNotifyProgress);
+                wcfClient = new SOSInstallWcfClient(ServiceOSNotifyResult, ServiceOSNotifyProgress);
                 wcfClient?.Start(SERVICE_VERSION);
 
                 return true;
@@ -693,7 +693,7 @@ namespace Torritix.ServiceOS
         #endregion
     }
 
-    internal class SOSInstalWcfClient
+    internal class SOSInstallWcfClient
     {
         private InstanceContext client;
         private readonly ServiceCallback serviceOSWcfCallback;
@@ -701,7 +701,7 @@ namespace Torritix.ServiceOS
         private const string SERVICE_URL = @"net.pipe://localhost/Torritix/ServiceOS/Install";
         public ISOSInstallWcfService PartitionMgmtSvc { get; set; }
 
-        public SOSInstalWcfClient(ServiceCallback.ServiceOSNotifyResultHandler notifyResultHandler,
+        public SOSInstallWcfClient(ServiceCallback.ServiceOSNotifyResultHandler notifyResultHandler,
                                ServiceCallback.ServiceOSNotifyProgressHandler notifyProgressHandler)
         {
             serviceOSWcfCallback = new ServiceCallback();
