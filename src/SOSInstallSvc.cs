@@ -575,7 +575,7 @@ namespace Torritix.ServiceOS
             // ServiceCriticalFailureException.
             if (fEx != null && fEx.Detail.Message == FAULTEX_SERVICE_CRITICAL_FAILURE)
             {
-                ServiceCriticalFailureException(context, exceptionCallback);
+                MethodServiceCriticalFailureException(context, exceptionCallback);
                 return;
             }
             if (ex is System.ServiceModel.FaultException)
@@ -636,7 +636,7 @@ namespace Torritix.ServiceOS
                 throw sdkEx;
         }
 
-        private void ServiceCriticalFailureException(object context = null, ServiceOSExceptionCallback exceptionCallback = null)
+        private void MethodServiceCriticalFailureException(object context = null, ServiceOSExceptionCallback exceptionCallback = null)
         {
             _logger.Error("[SOSSDK] Exception: " + EX_SERVICE_CRITICAL_FAILURE);
             wcfClient = null;

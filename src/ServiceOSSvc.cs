@@ -2882,7 +2882,7 @@ namespace Torritix.ServiceOS
             // this call.
             if (ex is FaultException<ServiceException> FaultEx && FaultEx.Detail.Message == FAULTEX_SERVICE_CRITICAL_FAILURE)
             {
-                ServiceCriticalFailureException(context, exceptionCallback);
+                MethodServiceCriticalFailureException(context, exceptionCallback);
             }
             else if (ex is FaultException<ServiceException> FaultExIR && FaultExIR.Detail.Message == FAULTEX_INSTANT_RESTORE_NOT_AVAILABLE)
             {
@@ -3005,7 +3005,7 @@ namespace Torritix.ServiceOS
             exceptionCallback(context, ex);
         }
 
-        private void ServiceCriticalFailureException(object context = null, ServiceOSExceptionCallback exceptionCallback = null)
+        private void MethodServiceCriticalFailureException(object context = null, ServiceOSExceptionCallback exceptionCallback = null)
         {
             _logger.Error("[SOSSDK] Exception: " + EX_SERVICE_CRITICAL_FAILURE);
             wcfClient = null;
