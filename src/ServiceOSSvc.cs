@@ -194,9 +194,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] ApplyOSReset: {0}", response));
-                    // The cast to bool is safe only because the null case was already turned into
-                    // an exception above.
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -285,7 +283,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] ApplySnapshot: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -421,7 +419,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] ApplyDiskCloning: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -451,7 +449,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] SetNextBootToServiceOS: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -900,7 +898,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] EnableInstantRestore({0}): {1}", enable, response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -979,7 +977,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] ResetInstantRestore: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1210,9 +1208,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetMaximumSnapshotsSpaceQuota: {0}", response));
-                    // The cast after the null check turns the nullable service result into the int
-                    // the callback expects.
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1293,7 +1289,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetMinimumSnapshotsSpaceQuota: {0}", response));
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1371,7 +1367,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetRecommendedSnapshotsSpaceQuota: {0}", response));
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1452,7 +1448,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetSnapshotsCount: {0}", response));
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1533,7 +1529,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetSnapshotsUsedSpace: {0}", response));
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1615,7 +1611,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] IsInstantRestoreEnabled: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -1871,7 +1867,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] GetSnapshotsSpaceQuota: {0}", response));
-                    resultCallback?.Invoke(context, (int)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -2416,7 +2412,7 @@ namespace Torritix.ServiceOS
                         throw new CommunicationException();
                     }
                     _logger.Info(string.Format("[SOSSDK] StopSnapshotCreation: {0}", response));
-                    resultCallback?.Invoke(context, (bool)response);
+                    resultCallback?.Invoke(context, response);
                 }
                 catch (CommunicationException ex) when (!(ex is ActionNotSupportedException) && !(ex is System.ServiceModel.FaultException))
                 {
@@ -2672,7 +2668,7 @@ namespace Torritix.ServiceOS
             {
                 var result = await SetConfigAsync(configName, configValue);
                 _logger.Info(string.Format("[SOSSDK] SetConfig: {0}", result));
-                resultCallback?.Invoke(context, (bool)result);
+                resultCallback?.Invoke(context, result);
             }
             catch (Exception ex)
             {
