@@ -50,7 +50,7 @@ namespace Torritix.ServiceOS
             // Environment.OSVersion reflects the application manifest, so without a manifest
             // declaring Windows 10 support the reported major version can be lower than the real
             // one and this returns false.
-            return (os.Platform == PlatformID.Win32NT && ver.Major >= 10) ? true : false;
+            return os.Platform == PlatformID.Win32NT && ver.Major >= 10;
         }
 
         /// <summary>
