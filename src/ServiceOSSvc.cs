@@ -3233,8 +3233,8 @@ namespace Torritix.ServiceOS
                 return null;
             }
 
-            var getApplySnapshotResult = new ApplySnapshotResult();
-            getApplySnapshotResult.Result = "NO_RESULT_AVAILABLE";
+            var applySnapshotResult = new ApplySnapshotResult();
+            applySnapshotResult.Result = "NO_RESULT_AVAILABLE";
 
             var delimiters = new string[] { ", " };
             // The result must be exactly two parts separated by ", ". For example, "ID:7,
@@ -3244,26 +3244,26 @@ namespace Torritix.ServiceOS
             if (strings.Length == 2)
             {
                 var snapshotIDStr = strings[0].Split(':');
-                var snapshotIDResult = strings[1].Split(':');
-                if (snapshotIDResult.Length == 2)
+                var resultStr = strings[1].Split(':');
+                if (resultStr.Length == 2)
                 {
-                    if (snapshotIDResult[0] == "Succeeded")
+                    if (resultStr[0] == "Succeeded")
                     {
                         // If the id text is not an integer, the result is still "Success" but with
                         // no AppliedSnapshot.
                         if (int.TryParse(snapshotIDStr[1], out int snapshotID))
                         {
-                            getApplySnapshotResult.AppliedSnapshot = new Snapshot() { ID = snapshotID };
+                            applySnapshotResult.AppliedSnapshot = new Snapshot() { ID = snapshotID };
                         }
-                        getApplySnapshotResult.Result = "Success";
+                        applySnapshotResult.Result = "Success";
                     }
-                    else if (snapshotIDResult[0] == "ErrorCode")
+                    else if (resultStr[0] == "ErrorCode")
                     {
-                        getApplySnapshotResult.Result = snapshotIDResult[1];
+                        applySnapshotResult.Result = resultStr[1];
                     }
                 }
             }
-            return getApplySnapshotResult;
+            return applySnapshotResult;
         }
 
         /// <summary>
